@@ -109,7 +109,7 @@ public class ReactorController : Container
                 {
                     // The update is not scaled by Time.deltaTime, so the change per second depends
                     // on frame rate.
-                    mass_list[i] = mass_list[i] + reaction_speed / reaction_table[j].stoichiometric_numbers[i] * GameController.Address.chemical_table.mole_weight[i];
+                    mass_list[i] = mass_list[i] + reaction_speed * reaction_table[j].stoichiometric_numbers[i] * GameController.Address.chemical_table.mole_weight[i];
                 }
             }
 

@@ -11,6 +11,17 @@ using Xunit;
 /// </summary>
 public class JobTests
 {
+    /// <summary>
+    /// The sample plant after its first frame, as the start leaves it before the first action.
+    /// </summary>
+    public static Plant started()
+    {
+        Plant plant = new Plant();
+        plant.load();
+        plant.frames(1);
+        return plant;
+    }
+
     [Fact]
     public void startAndInfoBar()
     {
