@@ -78,8 +78,13 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random source = new System.Random();
+        static System.Random source = new System.Random();
 
         public static float value => (float)source.NextDouble();
+
+        public static void InitState(int seed)
+        {
+            source = new System.Random(seed);
+        }
     }
 }
