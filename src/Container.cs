@@ -240,7 +240,7 @@ public class Container : MonoBehaviour
             
             if(curr_volume>0)
             {
-                power = Mathf.Abs(heat_transfer_rate / 1000 / Time.deltaTime);
+                power = Mathf.Abs(total_mass_heat * heat_transfer_rate);
                 energy_transfered += power * Time.deltaTime;
             }
 

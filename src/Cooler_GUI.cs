@@ -51,6 +51,10 @@ public class Cooler_GUI : BASE_GUI
             {
                 output_name.text = ("Output Unit Name : \n" + water_cooler.output.container_name);
             } 
+            else
+            {
+                output_name.text = ("Output Unit Name : \n");
+            }
         }
 
 

@@ -43,9 +43,8 @@ public class OutletController : Container
             for (int i = 0; i < outlets.Length; i++){
                 outlets[i] = mass_list[i];
                 outlet_accumulations[i] += mass_list[i];
-                // Fraction of this frame's outflow; if the outlet received nothing,
-                // total_flux_mass is zero and this divides zero by zero.
-                outlet_flux_mass_fraction[i] = mass_list[i] / total_flux_mass;
+                // Fraction of this frame's outflow; zero when the outlet received nothing.
+                outlet_flux_mass_fraction[i] = total_flux_mass > 0 ? mass_list[i] / total_flux_mass : 0;
                 mass_list[i] = 0;
                 
             }

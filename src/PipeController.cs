@@ -31,8 +31,8 @@ public class PipeController : Container
             {
                 if (mass_gradient > 0)
                 {
-                    // e.g. 10 kg, gradient 0.3, flowSpeed 0.5 moves 1.5 kg this frame.
-                    transfer_mass = mass_list[i] * mass_gradient * GameController.Address.flowSpeed;
+                    // e.g. 10 kg, gradient 0.3, flowSpeed 0.5 moves 1.5 kg a second.
+                    transfer_mass = mass_list[i] * mass_gradient * GameController.Address.flowSpeed * Time.deltaTime;
                     // Caps the transfer so the pipe cannot go below zero for this chemical.
                     if (mass_list[i]- transfer_mass <=0)
                     {

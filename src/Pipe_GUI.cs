@@ -40,10 +40,14 @@ public class Pipe_GUI : BASE_GUI
             pipe = p;
             container = p;
             unit_name.text = ("Unit Name : " + p.container_name);
-            // A pipe with no output keeps the previous text in the output name field.
+            // A pipe with no output shows no output name.
             if (pipe.output != null)
             {
                 output_name.text = ("Output Unit Name : " + pipe.output.container_name);
+            }
+            else
+            {
+                output_name.text = ("Output Unit Name : ");
             }
         }
 

@@ -99,7 +99,7 @@ public class ReactorController : Container
                 // contribute to the rate, each raised to its reaction order.
                 if (reaction_table[j].is_associated_with_reaction[i] == true && reaction_table[j].stoichiometric_numbers[i] < 0)
                 {
-                    reaction_speed = reaction_speed * Mathf.Pow(mass_list[i] * GameController.Address.chemical_table.mole_weight[i] / conc_volume, reaction_table[j].reaction_orders[i]);
+                    reaction_speed = reaction_speed * Mathf.Pow(mass_list[i] / GameController.Address.chemical_table.mole_weight[i] / conc_volume, reaction_table[j].reaction_orders[i]);
                 }
             }
             // Mass changes are held off until debugTimer has counted down from 0.05 s after start.
@@ -107,9 +107,9 @@ public class ReactorController : Container
             {
                 for (int i = 0; i < mass_list.Length; i++)
                 {
-                    // The update is not scaled by Time.deltaTime, so the change per second depends
-                    // on frame rate.
-                    mass_list[i] = mass_list[i] + reaction_speed * reaction_table[j].stoichiometric_numbers[i] * GameController.Address.chemical_table.mole_weight[i];
+                    // Rate times volume and Time.deltaTime gives the moles changed this frame, so the
+                    // change per second does not depend on frame rate.
+                    mass_list[i] = mass_list[i] + reaction_speed * conc_volume * reaction_table[j].stoichiometric_numbers[i] * GameController.Address.chemical_table.mole_weight[i] * Time.deltaTime;
                 }
             }
 
@@ -135,7 +135,7 @@ public class ReactorController : Container
             {
                 if (mass_gradient > 0)
                 {
-                    transfer_mass = mass_list[i] * mass_gradient * GameController.Address.flowSpeed;
+                    transfer_mass = mass_list[i] * mass_gradient * GameController.Address.flowSpeed * Time.deltaTime;
                     if (mass_list[i] - transfer_mass <= 0)
                     {
                         transfer_mass = mass_list[i];

@@ -46,8 +46,8 @@ public class SaperatorController : Container
                 {
                    
                     // The main share is fraction_list[i] of the mass; e.g. 10 kg, fraction 0.7,
-                    // gradient 0.2, flowSpeed 1 moves 1.4 kg.
-                    transfer_main = mass_list[i] * fraction_list[i] * mass_gradient_main * GameController.Address.flowSpeed;
+                    // gradient 0.2, flowSpeed 1 moves 1.4 kg a second.
+                    transfer_main = mass_list[i] * fraction_list[i] * mass_gradient_main * GameController.Address.flowSpeed * Time.deltaTime;
                     if (mass_list[i] - transfer_main <= 0)
                     {
                         // The cap sends the whole main share, not the whole mass, when the
@@ -59,7 +59,7 @@ public class SaperatorController : Container
 
                     // Computed from the mass left after the main transfer, so the secondary share
                     // is taken from a smaller amount.
-                    transfer_sec = mass_list[i] * (1-fraction_list[i]) * mass_gradient_main * GameController.Address.flowSpeed;
+                    transfer_sec = mass_list[i] * (1-fraction_list[i]) * mass_gradient_main * GameController.Address.flowSpeed * Time.deltaTime;
                     if (mass_list[i] - transfer_sec <= 0)
                     {
                         transfer_sec = mass_list[i] * (1 - fraction_list[i]);
@@ -72,14 +72,14 @@ public class SaperatorController : Container
                 //sec output driven
                 else if (mass_gradient_sec > 0&&!outputDependOnMain)
                 {
-                    transfer_main = mass_list[i] * fraction_list[i] * mass_gradient_sec * GameController.Address.flowSpeed;
+                    transfer_main = mass_list[i] * fraction_list[i] * mass_gradient_sec * GameController.Address.flowSpeed * Time.deltaTime;
                     if (mass_list[i] - transfer_main <= 0)
                     {
                         transfer_main = mass_list[i] * fraction_list[i];
                     }
                     transfetMassWithHeat(output_main.GetComponent<Container>(), i, transfer_main);
                     mass_list[i] -= transfer_main;
-                    transfer_sec = mass_list[i] * (1 - fraction_list[i]) * mass_gradient_sec * GameController.Address.flowSpeed;
+                    transfer_sec = mass_list[i] * (1 - fraction_list[i]) * mass_gradient_sec * GameController.Address.flowSpeed * Time.deltaTime;
                     if (mass_list[i] - transfer_sec <= 0)
                     {
                         transfer_sec = mass_list[i] * (1 - fraction_list[i]);

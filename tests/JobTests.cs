@@ -170,14 +170,16 @@ public class JobTests
 
         Assert.Contains("  Volume Flow Rate = 0.49 L/s\n  Output Unit Name : Reactor\n  Unit Name : Pipe\n"
             + "  unit temperature = 80.0 Celsius\n", screen);
+        PlayerLoop.runFrame(0.5f);
         pipe.mass_list = new float[] { 1f, 0f, 0f };
         pipe.curr_volume = 0.005f;
         reactor.mass_list = new float[] { 0f, 0f, 0f };
         reactor.curr_volume = 0.005f;
         reactor.unit_temperature = 298.15f;
         pipe.fluidFlow();
-        Assert.Equal(0.8f, pipe.mass_list[0], 5);
-        Assert.Equal(0.2f, reactor.mass_list[0], 5);
+        // Gradient 0.5 - 0.1 at flowSpeed 0.5 a second, for half a second.
+        Assert.Equal(0.9f, pipe.mass_list[0], 5);
+        Assert.Equal(0.1f, reactor.mass_list[0], 5);
         Assert.Equal(pipe.unit_temperature, reactor.unit_temperature, 3);
     }
 
@@ -201,6 +203,15 @@ public class JobTests
             }
         }
         Assert.Equal(fed, held, 2);
+
+        // Half full into an empty cooler at flowSpeed 0.5 a second, for half a second.
+        ReactorController reactor = (ReactorController)plant.units["Reactor"];
+        PlayerLoop.runFrame(0.5f);
+        reactor.mass_list = new float[] { 0f, 0f, 1f };
+        reactor.curr_volume = 0.025f;
+        plant.units["Cooler"].curr_volume = 0f;
+        reactor.fluidFlow();
+        Assert.Equal(0.875f, reactor.mass_list[2], 5);
     }
 
     [Fact]
@@ -290,13 +301,14 @@ public class JobTests
     {
         Plant plant = started();
         OutletController drain = (OutletController)plant.units["Drain"];
-        plant.act("run 1200");
+        Assert.Contains("  EthyleneOxide : 0.0\n", plant.act("click Drain"));
+        plant.act("run 3600");
 
         string screen = plant.act("click Drain");
 
         Assert.Equal(new float[] { 0f, 0f, 0f }, drain.mass_list);
         float total = drain.outlet_accumulations[0] + drain.outlet_accumulations[1] + drain.outlet_accumulations[2];
-        Assert.True(total > 1f);
+        Assert.True(total > 0.5f);
         Assert.Contains("  Total Exported Mass : " + (total / 1000f).ToString("0.0##") + " tons\n  mass fraction : \n"
             + "  EthyleneOxide : " + (drain.outlet_flux_mass_fraction[0] * 100f).ToString("0.0") + "\n", screen);
     }

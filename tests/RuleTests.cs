@@ -48,7 +48,9 @@ public class RuleTests
         tower.controll_temperature = 400f;
         tower.temperatureControl(tower);
         Assert.Equal(301.197f, tower.unit_temperature, 2);
-        Assert.True(tower.energy_transfered > 0);
+        // 1 kg at 3000 W/(m*K) * 1 m2/kg * 100 K / 1 m; a frame's energy warms 1 kg water by 1.197 K.
+        Assert.Equal(300000f, tower.power);
+        Assert.Equal(5000f, tower.energy_transfered, 1);
 
         tower.controll_temperature = -1f;
         string log = JobTests.logOf(() => tower.temperatureControl(tower));
@@ -65,15 +67,17 @@ public class RuleTests
         Reaction dimerisation = ScriptableObject.CreateInstance<Reaction>();
         dimerisation.kr_rate_constant = 0.01f;
         dimerisation.stoichiometric_numbers = new float[] { -2, 1, 0 };
-        dimerisation.reaction_orders = new float[] { 0, 0, 0 };
+        dimerisation.reaction_orders = new float[] { 1, 0, 0 };
         dimerisation.is_associated_with_reaction = new bool[] { true, true, true };
         reactor.reaction_table = new Reaction[] { dimerisation };
         plant.frames(5);
         reactor.mass_list = new float[] { 10f, 0f, 5f };
+        reactor.curr_volume = 0.01f;
 
         reactor.reaction();
 
-        Assert.Equal(10f - 2 * 0.01f * 0.02f, reactor.mass_list[0], 5);
+        // First order in the reactant: k * (m / M / V) * V * dt moles, times -2 and M.
+        Assert.Equal(10f - 2 * 0.01f * 10f * Plant.frame_time, reactor.mass_list[0], 5);
         Assert.Equal(15f, reactor.mass_list[0] + reactor.mass_list[1] + reactor.mass_list[2], 5);
         Assert.Equal(5f, reactor.mass_list[2]);
     }
@@ -91,12 +95,15 @@ public class RuleTests
         plant.frames(5);
         reactor.unit_temperature = 300f;
         reactor.mass_list = new float[] { 1f, 1f, 0f };
+        reactor.curr_volume = 1f;
 
         reactor.reaction();
 
-        Assert.Equal(0.98379f, reactor.mass_list[0], 4);
-        Assert.Equal(0.99337f, reactor.mass_list[1], 4);
-        Assert.Equal(0.02283f, reactor.mass_list[2], 4);
+        // exp(-1) moles a cubic metre a second, over one frame.
+        float moles = 0.367879f * Plant.frame_time;
+        Assert.Equal(1f - moles * 0.04405f, reactor.mass_list[0], 6);
+        Assert.Equal(1f - moles * 0.01802f, reactor.mass_list[1], 6);
+        Assert.Equal(moles * 0.06207f, reactor.mass_list[2], 6);
         hydration.reaction_orders = new float[] { 1, 1 };
         hydration.stoichiometric_numbers = new float[] { -1, 1 };
         string log = JobTests.logOf(reactor.rxn_check);
@@ -124,11 +131,11 @@ public class RuleTests
 
             separator.fluidFlow();
 
-            // Gradients: 0.5 - 0.1 toward the tower, 0.5 - 0 toward the drain; flowSpeed 0.5.
-            float gradient = dependOnMain ? 0.4f : 0.5f;
-            float main = 10f * 0.7f * gradient * 0.5f;
-            Assert.Equal(main, tower.mass_list[0], 4);
-            Assert.Equal((10f - main) * 0.3f * gradient * 0.5f, drain.mass_list[0], 4);
+            // Gradients: 0.5 - 0.1 toward the tower, 0.5 - 0 toward the drain; flowSpeed 0.5 a second.
+            float share = (dependOnMain ? 0.4f : 0.5f) * 0.5f * Plant.frame_time;
+            float main = 10f * 0.7f * share;
+            Assert.Equal(main, tower.mass_list[0], 5);
+            Assert.Equal((10f - main) * 0.3f * share, drain.mass_list[0], 5);
             Assert.Equal(10f, separator.mass_list[0] + tower.mass_list[0] + drain.mass_list[0], 4);
         }
     }
