@@ -38,8 +38,8 @@ public class Container : MonoBehaviour
     public bool is_controlling_temperature;
     public GameObject[] inputs;
     float totalHeat;
-    float calc;
-    float total_mass_heat;
+    float total_heat_capacity;
+    float total_mass;
     
     [Tooltip("when is_controlling_temperature is active ,will calculate total heat transfered in joule.")]
     public float energy_transfered; //in joule
@@ -183,20 +183,20 @@ public class Container : MonoBehaviour
         totalHeat += amount / GameController.Address.chemical_table.mole_weight[mass_list_index]
             * GameController.Address.chemical_table.Cp[mass_list_index] / 1000f * unit_temperature;
 
-        calc = 0f;
+        total_heat_capacity = 0f;
         for (int i = 0; i < output.mass_list.Length; i++)
         {
-            calc += output.mass_list[i] / GameController.Address.chemical_table.mole_weight[i] / 1000f
+            total_heat_capacity += output.mass_list[i] / GameController.Address.chemical_table.mole_weight[i] / 1000f
                 * GameController.Address.chemical_table.Cp[i];
         }
-        calc += amount / GameController.Address.chemical_table.mole_weight[mass_list_index]
+        total_heat_capacity += amount / GameController.Address.chemical_table.mole_weight[mass_list_index]
              * GameController.Address.chemical_table.Cp[mass_list_index] / 1000f ;
 
         // With an empty output and zero amount the weighted mean is undefined, so the temperature
         // is left unchanged.
-        if (calc > 0)
+        if (total_heat_capacity > 0)
         {
-            output.unit_temperature = totalHeat / calc;
+            output.unit_temperature = totalHeat / total_heat_capacity;
         }
         // Mass is added only after the mixing temperature is computed from the pre-transfer
         // contents.
@@ -230,33 +230,33 @@ public class Container : MonoBehaviour
                     * GameController.Address.chemical_table.Cp[i] * control_container.unit_temperature;
             }
 
-            total_mass_heat = 0;
+            total_mass = 0;
             for (int i = 0; i < control_container.mass_list.Length; i++)
             {
                 // Heat is scaled by the total mass because specific_surface_area is per kilogram.
-                total_mass_heat += this.mass_list[i];
+                total_mass += this.mass_list[i];
             }
-            totalHeat += total_mass_heat * heat_transfer_rate / 1000f * Time.deltaTime;
+            totalHeat += total_mass * heat_transfer_rate / 1000f * Time.deltaTime;
             
             if(curr_volume>0)
             {
-                power = Mathf.Abs(total_mass_heat * heat_transfer_rate);
+                power = Mathf.Abs(total_mass * heat_transfer_rate);
                 energy_transfered += power * Time.deltaTime;
             }
 
 
-            calc = 0f;
+            total_heat_capacity = 0f;
             for (int i = 0; i < control_container.mass_list.Length; i++)
             {
-                calc += control_container.mass_list[i] /
+                total_heat_capacity += control_container.mass_list[i] /
                     GameController.Address.chemical_table.mole_weight[i] / 1000f
                     * GameController.Address.chemical_table.Cp[i];
             }
             // With no heat capacity in the contents, the unit jumps straight to the wall
             // temperature.
-            if (calc > 0)
+            if (total_heat_capacity > 0)
             {
-                unit_temperature = totalHeat / calc ;
+                unit_temperature = totalHeat / total_heat_capacity ;
             }
             else
             {
