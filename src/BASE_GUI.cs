@@ -60,14 +60,13 @@ public class BASE_GUI : MonoBehaviour
     /// </summary>
     public float calcVolumeFlowRate(Container c)
     {
-        float[] vfr = c.curr_flow_rate;
-        float volume_flow_ratio = 0; 
+        float volume_flow_rate = 0; 
         for (int i = 0; i < GameController.Address.chemical_table.chemical_list.Length; i++)
         {
-            volume_flow_ratio += vfr[i] / GameController.Address.chemical_table.density_list[i];
+            volume_flow_rate += c.curr_flow_rate[i] / GameController.Address.chemical_table.density_list[i];
         }
-        volume_flow_ratio*= 1000f;
-        return volume_flow_ratio;
+        volume_flow_rate*= 1000f;
+        return volume_flow_rate;
     }
     public float getRefreshTime()
     {
