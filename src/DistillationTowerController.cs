@@ -78,7 +78,7 @@ public class DistillationTowerController : SaperatorController
     /// </summary>
     public double erf(float x)
     {
-        double procedure;
+        double offset;
         double erfxResult = 0;
         bool isPositive;
 
@@ -101,8 +101,8 @@ public class DistillationTowerController : SaperatorController
                 {
                     if( 20*x < i)
                     {
-                        procedure = x - (i - 1) * 0.05f;
-                        erfxResult = errorFunctionTable_0_1[i-1] + ((procedure) / 0.05f )* (
+                        offset = x - (i - 1) * 0.05f;
+                        erfxResult = errorFunctionTable_0_1[i-1] + ((offset) / 0.05f )* (
                             errorFunctionTable_0_1[i] - errorFunctionTable_0_1[i - 1]);
                         break;
                     }
@@ -115,8 +115,8 @@ public class DistillationTowerController : SaperatorController
                 {
                     if (x < (1 + i * 0.1))
                     {
-                        procedure = x - (1 + (i - 1) * 0.1f);
-                        erfxResult = errorFunctionTable_1[i - 1] + ((procedure) / 0.1f) * (
+                        offset = x - (1 + (i - 1) * 0.1f);
+                        erfxResult = errorFunctionTable_1[i - 1] + ((offset) / 0.1f) * (
                             errorFunctionTable_1[i] - errorFunctionTable_1[i - 1]);
                         break;
                     }
