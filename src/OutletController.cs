@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class OutletController : Container
 {
-    float[] outlets;
+    float[] outflow;
     public float[] outlet_accumulations;
     public float[] outlet_mass_fraction;
     public float[] outlet_flux_mass_fraction;
@@ -14,7 +14,7 @@ public class OutletController : Container
     void Start()
     {
         containerStart();
-        outlets = new float[GameController.Address.chemical_table.chemical_list.Length];
+        outflow = new float[GameController.Address.chemical_table.chemical_list.Length];
         outlet_accumulations = new float[GameController.Address.chemical_table.chemical_list.Length];
         outlet_mass_fraction = new float[GameController.Address.chemical_table.chemical_list.Length];
         outlet_flux_mass_fraction = new float[GameController.Address.chemical_table.chemical_list.Length];
@@ -34,14 +34,14 @@ public class OutletController : Container
     /// An outlet empties its whole contents every frame, moving them into the accumulated totals.
     /// </summary>
     public void fluidFlow(){
-        if (outlets.Length > 0) {
+        if (outflow.Length > 0) {
             total_flux_mass = 0;
-            for (int i = 0; i < outlets.Length; i++) {
+            for (int i = 0; i < outflow.Length; i++) {
                 total_flux_mass += mass_list[i];
             }
 
-            for (int i = 0; i < outlets.Length; i++){
-                outlets[i] = mass_list[i];
+            for (int i = 0; i < outflow.Length; i++){
+                outflow[i] = mass_list[i];
                 outlet_accumulations[i] += mass_list[i];
                 // Fraction of this frame's outflow; zero when the outlet received nothing.
                 outlet_flux_mass_fraction[i] = total_flux_mass > 0 ? mass_list[i] / total_flux_mass : 0;
@@ -50,8 +50,8 @@ public class OutletController : Container
             }
         }
         else{
-            for (int i = 0; i < outlets.Length; i++) {
-                outlets[i] = 0;
+            for (int i = 0; i < outflow.Length; i++) {
+                outflow[i] = 0;
                 outlet_flux_mass_fraction[i] = -1;
             }
         }
