@@ -92,7 +92,6 @@ public class DistillationTower_GUI : BASE_GUI
         {
             str += (GameController.Address.chemical_table.chemical_list[i] + " : " + (current_dist.fraction_list[i]*100).ToString("0.0") + "%" + " ;");
         }
-        main_output_mass_fraction.text = str;
-        main_output_mass_fraction.text = main_output_mass_fraction.text.Replace(';', '\n');
+        main_output_mass_fraction.text = str.Replace(';', '\n');
     }
 }
