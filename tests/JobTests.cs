@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of JOBS.md, through the sample plant and the player's actions.
+/// One test for each job of the game, through the sample plant and the player's actions.
 /// </summary>
 public class JobTests
 {
